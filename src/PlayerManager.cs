@@ -56,10 +56,10 @@ public class PlayerManager : MonoBehaviour
     public void Create(PlayerType p_type, Vector3 p_pos)
     {
         string name = string.Empty;
-        // Only WithShot maps to a prefab name, and the pool key is that same name.
+        // Only Player1 maps to a prefab name, and the pool key is that same name.
         switch (p_type)
         {
-            case PlayerType.WithShot:
+            case PlayerType.Player1:
                 name = "PlayerWithShot";
                 break;
         }
@@ -85,7 +85,7 @@ public class PlayerManager : MonoBehaviour
 
         switch (p_type)
         {
-            case PlayerType.WithShot:
+            case PlayerType.Player1:
                 player = _tempPlayer;
                 _tempPlayer = null;
                 break;

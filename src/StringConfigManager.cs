@@ -2,13 +2,6 @@ using LFramework;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class StringConfig
-{
-    public int id;
-    public string chinese_text;
-    public string english_text;
-}
-
 public class StringConfigManager
 {
     public Dictionary<int, StringConfig> dict = new Dictionary<int, StringConfig>();

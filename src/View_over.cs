@@ -71,7 +71,7 @@ public class View_over : MonoBehaviour
 
         bossTag.gameObject.SetActive(!(ConfigLoadManager.levelConfig.GetData(GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT).bossid == 0));
 
-        if (LevelManager.Instance.levelSettle == LevelManager.LevelSettle.Win)
+        if (LevelManager.Instance.levelSettle == SettleType.Win)
         {
             text_level_win.gameObject.SetActive(true);
             text_level_fail.gameObject.SetActive(false);
