@@ -76,9 +76,8 @@ public class BgManager : MonoBehaviour
                 _bgChips[_tempI].SetPositionY(12);
                 float _scaleValue = Random.Range(0.2f, 0.8f);
                 _bgChips[_tempI].localScale = new Vector3(_scaleValue, _scaleValue, _scaleValue);
-                // This position overwrites the reset to y = 12 above, so a recycled chip reappears
-                // anywhere from -12 to 11.
-                _bgChips[_tempI].position = new Vector3(Random.Range(-5, 5), Random.Range(-12, 12), 1);
+                // A recycled chip comes back at the top, at a new x.
+                _bgChips[_tempI].position = new Vector3(Random.Range(-5, 5), 12, 1);
             }
             else
             {

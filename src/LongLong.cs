@@ -316,7 +316,7 @@ public class LongLong
             // 循环比较数值
             for (int i = 0; i < 28; i++)
             {
-                if ((i + _bBegin) < p_a.Length)
+                if ((i + _aBegin) < p_a.Length)
                 {
                     if (p_a[i + _aBegin] > p_b[i + _bBegin])
                     {

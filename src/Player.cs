@@ -53,14 +53,12 @@ public class Player : UbhMonoBehaviour
     }
 
     public void RemoveSpeedLimit(Enemy p_enemy){
+        // Speed comes back only when the last limit is removed.
         if(_limitEnemys.Contains(p_enemy)){
             _limitEnemys.Remove(p_enemy);
-        }
-        
-        // Doubles speed whenever the list is empty after removal, so a removal with no active
-        // limit also doubles it.
-        if(_limitEnemys.Count<=0){
-            _moveSpeed *= 2;
+            if(_limitEnemys.Count<=0){
+                _moveSpeed *= 2;
+            }
         }
     }
 

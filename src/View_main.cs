@@ -406,12 +406,12 @@ public class View_main : MonoBehaviour , EnhancedUI.EnhancedScroller.IEnhancedSc
         // Shot speed is displayed multiplied by 10.
         text_shot_count.text = (shot.shotSpeed*10).ToString();
         int icon = 1;
-        // Icon 2 is used once the shot-speed level reaches the number of entries in the player
+        // Icon 2 is used once a button's own level reaches the number of entries in the player
         // table.
         if (GameDataManager.Instance.gameData.PLAYER_SHOTSPEED_LV >= ConfigLoadManager.playerConfig.dict.Count) {
             icon = 2;
         }
-        bt_atk_up.Set(icon, new BigInteger(atk.atkPrice));
+        bt_atk_up.Set(GameDataManager.Instance.gameData.PLAYER_ATK_LV >= ConfigLoadManager.playerConfig.dict.Count ? 2 : 1, new BigInteger(atk.atkPrice));
         bt_shot_up.Set(icon, new BigInteger(shot.shotPrice));
     }
     void Bt_shot_up_callback() {
@@ -497,6 +497,7 @@ public class View_main : MonoBehaviour , EnhancedUI.EnhancedScroller.IEnhancedSc
         ConfigFuWuQi config = null;
         int icon = 1;
         for(int i=0;i< wuqi.hasProperty.Length; i++) {
+            icon = 1;
             switch (wuqi.hasProperty[i]) {
                 case 0:
                     config = PlayerManager.Instance.GetConfigWuQi(wuqi.PROPERTY_TYPE, wuqi.PROPERTY_ATK_LV);

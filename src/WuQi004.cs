@@ -28,8 +28,8 @@ public class WuQi004 : WuQi
         }
         else if (lv >= 24)
         {
-            // Only the x scale is set here; shotCD keeps whatever value it had before.
-            _size = 3f;
+            shotCD = 3f;
+            _size = 0.8f;
         }
         else if (lv >= 16)
         {
