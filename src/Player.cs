@@ -200,6 +200,8 @@ public class Player : UbhMonoBehaviour
         pos.x = Mathf.Clamp(pos.x, God.Instance.MIN_WORLD.x, God.Instance.MAX_WORLD.x);
         pos.y = Mathf.Clamp(pos.y, God.Instance.MIN_WORLD.y, God.Instance.MAX_WORLD.y);
         transform.position = pos;
+        // The key move is also the target, or the easing in Update pulls the ship back.
+        _targetPos = transform.position;
     }
 
     void OnTriggerEnter2D(Collider2D c)
