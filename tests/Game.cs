@@ -73,6 +73,8 @@ public abstract class GameTest : IDisposable
         EnterLevel();
         Level.StopAllCoroutines();
         PlayerManager.Instance.SetShot(false);
+        // The first volley leaves the screen.
+        Wait(1.5f);
     }
 
     protected static Enemy MakeEnemy(EnemyType type, Vector3 pos, int bigLv, BigNumber.BigInteger hp)
