@@ -118,10 +118,14 @@ public class EnemyTests : GameTest
         Enemy slower = MakeEnemy(EnemyType.Enemy05, Ship.position + new Vector3(1.2f, 0, 0), 1, 100000);
         Wait(0.05f);
         Assert.Contains(Engine.roots, r => r.name == "BuffLineRender(Clone)" && r.activeSelf);
-        Assert.Equal(12.5f, Speed(-1), 1);
+        // Its death lifts the limit, and so does the end of its range touching the ship: once.
         slower.Hurt(slower.hp);
         Wait(1);
         Assert.Equal(25f, Speed(1), 1);
+        Wait(0.5f);
+        MakeEnemy(EnemyType.Enemy05, Ship.position + new Vector3(0, 1.2f, 0), 1, 100000);
+        Wait(0.05f);
+        Assert.Equal(12.5f, Speed(-1), 1);
     }
 
     /// <summary> The ship's speed over one frame of a drag to the side. </summary>
