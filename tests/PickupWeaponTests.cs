@@ -22,6 +22,7 @@ public class PickupWeaponTests : GameTest
         Wait(0.05f);
         Assert.Equal(6, ShipShot.m_bulletNum);
         Assert.Equal((BigInteger)20, Level.player_atk);
+        Assert.Equal("PlayerBulletQiangHua", ShipShot.m_bulletPrefab.name);
         Assert.Equal("10s", Text(Buffs + "b1/time"));
         Assert.True(Active(Buffs + "b0"));
         Wait(5);
@@ -29,6 +30,7 @@ public class PickupWeaponTests : GameTest
         Wait(5.1f);
         Assert.False(Active(Buffs + "b0"));
         Assert.Equal((BigInteger)10, Level.player_atk);
+        Assert.Equal("PlayerBullet", ShipShot.m_bulletPrefab.name);
         Assert.True(Active(Buffs + "b1"));
         Assert.Equal(6, ShipShot.m_bulletNum);
         Wait(5);
