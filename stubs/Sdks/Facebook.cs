@@ -14,10 +14,7 @@ namespace Facebook.Unity
         string Url { get; }
     }
 
-    public interface ILoginResult
-    {
-        AccessToken AccessToken { get; }
-    }
+    public interface ILoginResult { }
 
     public class AccessToken
     {
@@ -31,7 +28,6 @@ namespace Facebook.Unity
         {
             public string RawResult { get { return "{}"; } }
             public string Url { get { return ""; } }
-            public AccessToken AccessToken { get { return null; } }
         }
 
         public static string AppId { get { return "0"; } }
