@@ -1,6 +1,5 @@
 // Stand-in for the EnhancedScroller plug-in (EnhancedUI.EnhancedScroller): a list that asks its
-// delegate for one cell per data index. Nothing is laid out or drawn; the jump only keeps the
-// index the list is scrolled to.
+// delegate for one cell per data index. Nothing is laid out or drawn, so a jump moves nothing.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,7 +22,6 @@ namespace EnhancedUI.EnhancedScroller
         public enum TweenType { immediate, easeOutSine }
 
         readonly List<EnhancedScrollerCellView> _cells = new List<EnhancedScrollerCellView>();
-        int _scrolledTo;
 
         public IEnhancedScrollerDelegate Delegate { get; set; }
 
@@ -55,7 +53,6 @@ namespace EnhancedUI.EnhancedScroller
 
         public void JumpToDataIndex(int dataIndex, float scrollerOffset, float cellOffset, bool useSpacing, TweenType tweenType, float tweenTime)
         {
-            _scrolledTo = dataIndex;
         }
     }
 }
