@@ -78,7 +78,7 @@ public class PickupWeaponTests : GameTest
         QuietLevel();
         Enemy target = MakeEnemy(EnemyType.Enemy01, new Vector3(0, 2, 0), 5, 1000000);
         var damage = new Dictionary<int, BigInteger>();
-        for (int type = 0; type < 6; type++)
+        for (int type = 0; type < 5; type++)
         {
             Data.FUWUQI_POOL[0] = new FuWuQiProperty(type, new[] { 0 });
             PlayerManager.Instance.RefreshWuQi();
@@ -90,13 +90,31 @@ public class PickupWeaponTests : GameTest
             Wait(1.5f);
             damage[type] = before - target.hp;
         }
-        // Firepower at level 1 is 5 + the type; the sixth weapon's bullets only pass through.
+        // Firepower at level 1 is 5 + the type.
         for (int type = 0; type < 5; type++)
         {
             Assert.True(damage[type] > 0, "weapon " + type);
             Assert.Equal((BigInteger)0, damage[type] % (5 + type));
         }
-        Assert.Equal((BigInteger)0, damage[5]);
+    }
+
+    [Fact]
+    public void The_sixth_weapon_pulls_the_enemies_it_touches_until_its_bullet_is_gone()
+    {
+        Start();
+        QuietLevel();
+        Enemy target = MakeEnemy(EnemyType.Enemy01, new Vector3(Ship.position.x + 0.8f, 2, 0), 5, 1000);
+        Data.FUWUQI_POOL[0] = new FuWuQiProperty(5, new[] { 0 });
+        PlayerManager.Instance.RefreshWuQi();
+        Wait(0.1f);
+        PlayerManager.Instance.wuQi.WuQiActive(true);
+        Assert.True(WaitFor(() => target.blackHole != null, 3), "no bullet caught the enemy");
+        PlayerManager.Instance.wuQi.WuQiActive(false);
+        float caughtAt = target.transform.position.y;
+        Wait(0.3f);
+        Assert.True(target.transform.position.y > caughtAt, "the enemy does not follow the bullet");
+        Assert.True(WaitFor(() => target.blackHole == null, 3), "the enemy still heads for a released bullet");
+        Assert.Equal((BigInteger)1000, target.hp);
     }
 
     [Fact]
