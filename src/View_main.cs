@@ -627,6 +627,9 @@ public class View_main : MonoBehaviour , EnhancedUI.EnhancedScroller.IEnhancedSc
         if (GameDataManager.Instance.gameData.FUWUQI_ID < 0) {
             GameDataManager.Instance.gameData.FUWUQI_ID = 0;
         }
+        PlayerManager.Instance.RefreshWuQi();
+        icon_wuQi.SetIcon((WuQiType)GameDataManager.Instance.gameData.FUWUQI_POOL[
+            GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_TYPE);
         GameDataManager.Instance.Save();
         RefreshWuQiView();
     }

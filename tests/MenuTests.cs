@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using LFramework;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary> The main menu and its panels, the save, the texts. </summary>
@@ -75,7 +76,8 @@ public class MenuTests : GameTest
     {
         Start();
         Data.FUWUQI_POOL[0] = new FuWuQiProperty(0, new[] { 0 });
-        Data.FUWUQI_POOL.Add(new FuWuQiProperty(3, new[] { 0, 1 }));
+        Data.FUWUQI_POOL.Add(new FuWuQiProperty(3, new[] { 0, 1, 2 }));
+        Data.FUWUQI_POOL.Add(new FuWuQiProperty(1, new[] { 0 }));
         Data.GOLD_COUNT = "1000";
         Click(M + "bt_wuQi");
         Wait(0.1f);
@@ -84,8 +86,11 @@ public class MenuTests : GameTest
         Assert.Equal(1, Data.FUWUQI_ID);
         Wait(0.1f);
         Assert.IsType<WuQi004>(PlayerManager.Instance.wuQi);
-        Assert.True(Active(M + "viewFuWuQi/p2"));
-        Assert.False(Active(M + "viewFuWuQi/p3/bt_up"));
+        Assert.True(Active(M + "viewFuWuQi/p3/lv/count"));
+        // A row the weapon lacks hides its figure with its label.
+        Click(M + "viewFuWuQi/scroller/Cell 0");
+        Assert.False(Active(M + "viewFuWuQi/p2/lv/count") || Active(M + "viewFuWuQi/p3/lv/count"));
+        Click(M + "viewFuWuQi/scroller/Cell 1");
 
         Click(M + "viewFuWuQi/p1/bt_up");
         Assert.Equal(2, Data.FUWUQI_POOL[1].PROPERTY_ATK_LV);
@@ -93,10 +98,18 @@ public class MenuTests : GameTest
         Assert.Equal("575", Data.FUWUQI_POOL[1].PROPERTY_SELL_PRICE);
         Assert.Equal("850", Data.GOLD_COUNT);
 
+        // Selling the equipped weapon equips and shows the one selection falls back to.
         Click(M + "viewFuWuQi/bt_sell");
         Assert.Equal("1425", Data.GOLD_COUNT);
-        Assert.Single(Data.FUWUQI_POOL);
+        Assert.Equal(2, Data.FUWUQI_POOL.Count);
         Assert.Equal(0, Data.FUWUQI_ID);
+        Wait(0.1f);
+        Assert.IsType<WuQi001>(PlayerManager.Instance.wuQi);
+        Assert.Equal("f1", Find(M + "bt_wuQi/icon").GetComponentInChildren<Image>().sprite.name);
+        Click(M + "viewFuWuQi/bt_sell");
+        Wait(0.1f);
+        Assert.IsType<WuQi002>(PlayerManager.Instance.wuQi);
+        Assert.Equal("f2", Find(M + "bt_wuQi/icon").GetComponentInChildren<Image>().sprite.name);
         Assert.False(Active(M + "viewFuWuQi/bt_sell"));
     }
 
