@@ -222,8 +222,21 @@ public class LevelTests : GameTest
         Engine.Release();
         Wait(0.1f);
         Assert.True(Active("UI/View_gameBlack"));
+        // The overlay holds the game: nothing moves under it.
+        UbhBullet bullet = UbhObjectPool.instance.GetComponentInChildren<UbhBullet>();
+        Vector3 at = bullet.transform.position;
+        Wait(0.5f);
+        Assert.Equal(at, bullet.transform.position);
         Engine.Touch(540, 600);
         Wait(0.1f);
         Assert.False(Active("UI/View_gameBlack"));
+        Assert.Equal(1f, Time.timeScale);
+        // A release during a kill's slow motion does not leave the game slowed.
+        God.Instance.PauseAnimation();
+        Engine.Release();
+        Wait(0.1f);
+        Engine.Touch(540, 600);
+        Wait(0.1f);
+        Assert.Equal(1f, Time.timeScale);
     }
 }
