@@ -5,7 +5,8 @@
 //   axis NAME VALUE hold a key axis (Horizontal, Vertical) at a value from -1 to 1
 //   touch X Y       the finger down, or moved, at screen pixels (1080 x 1920, origin bottom left)
 //   release         the finger up
-//   screen          print each active Text as path: text (what would be drawn)
+//   screen          print each active Text as path: text, and under the UI each active object with
+//                   no Text and no active child by its path, [sprite] or [on]/[off] (what would be drawn)
 //   quit
 // With --android the platform is Android, so the ship follows the finger.
 using System;
@@ -37,7 +38,7 @@ static class Program
                 case "touch": Engine.Touch(Number(w[1]), Number(w[2])); break;
                 case "release": Engine.Release(); break;
                 case "screen":
-                    foreach (GameObject root in Engine.roots) PrintTexts(root.transform);
+                    foreach (GameObject root in Engine.roots) PrintTexts(root.transform, root.name == "UI");
                     break;
                 case "quit": return;
                 default: Console.WriteLine("unknown command: " + w[0]); break;
@@ -47,11 +48,18 @@ static class Program
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    static void PrintTexts(Transform t)
+    static void PrintTexts(Transform t, bool ui)
     {
         if (!t.gameObject.activeSelf) return;
         Text text = t.GetComponent<Text>();
         if (text != null && text.enabled) Console.WriteLine(Engine.PathOf(t.gameObject) + ": " + text.text);
-        for (int i = 0; i < t.childCount; i++) PrintTexts(t.GetChild(i));
+        else if (ui && !Enumerable.Range(0, t.childCount).Any(i => t.GetChild(i).gameObject.activeSelf))
+        {
+            Image image = t.GetComponent<Image>();
+            Toggle toggle = t.GetComponent<Toggle>();
+            Console.WriteLine(Engine.PathOf(t.gameObject) + (image != null && image.sprite != null ? " [" + image.sprite.name + "]" : "")
+                + (toggle == null ? "" : toggle.isOn ? " [on]" : " [off]"));
+        }
+        for (int i = 0; i < t.childCount; i++) PrintTexts(t.GetChild(i), ui);
     }
 }
