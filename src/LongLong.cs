@@ -60,9 +60,9 @@ public class LongLong
     {
         string s_result = string.Empty;
         string s_unit = string.Empty;
-        int _count = 0;
+        int _count = 1;
         int _s = 0;
-        int _o = 0;
+        int _o = _value.Length - 1;
 
         for (int i = 0; i < _value.Length; i++)
         {
@@ -70,7 +70,7 @@ public class LongLong
             {
                 _o = i;
                 // _count is the number of significant digits and _o is the index of the first
-                // non-zero digit. An all-zero array keeps _count at 0.
+                // non-zero digit. An all-zero array keeps its last digit, so it shows 0.
                 _count = _value.Length - i;
                 break;
             }
@@ -227,7 +227,7 @@ public class LongLong
     private static int[] Cheng(int[] p_a, float p_b)
     {
         int[] _c = new int[28];
-        Debug.Log("X:" + p_a[0] + p_a[1] + p_a[2]);
+        Debug.Log("X:" + string.Concat(p_a));
         int a = 0;
         int b = 0;
         float c = 0;
@@ -240,10 +240,10 @@ public class LongLong
                 a = p_a[p_a.Length - i];
             }
 
-            // A multiplier above 1 scales each digit and carries into the next. A multiplier of 1
-            // or less keeps the fraction of each digit and adds it as tenths to the digit on its
-            // right.
-            if (p_b > 1)
+            // A whole multiplier above 1 scales each digit and carries into the next. Any other
+            // multiplier keeps the fraction of each digit and adds it as tenths to the digit on its
+            // right, whose overflow then carries into this one.
+            if (p_b > 1 && p_b % 1 == 0)
             {
                 b = (int)(a * p_b) + jin;
                 s = b % 10;
@@ -316,7 +316,7 @@ public class LongLong
             // 循环比较数值
             for (int i = 0; i < 28; i++)
             {
-                if ((i + _aBegin) < p_a.Length)
+                if (i < _aCount)
                 {
                     if (p_a[i + _aBegin] > p_b[i + _bBegin])
                     {

@@ -35,6 +35,14 @@ public class NumberTests : GameTest
         Assert.Equal("1.2M", new LongLong(Digits("1234567")).ToString());
         Assert.Equal("999", ((LongLong)Digits("1000") - (LongLong)Digits("1")).ToString());
         Assert.Equal("12", ((LongLong)Digits("1234") - (LongLong)Digits("1222")).ToString());
+        Assert.Equal("0", ((LongLong)Digits("5") - (LongLong)Digits("5")).ToString());
+    }
+
+    [Fact]
+    public void LongLong_multiplies_keeping_each_digits_fraction()
+    {
+        Assert.Equal("22", ((LongLong)Digits("15") * 1.5f).ToString());
+        Assert.Equal("30", ((LongLong)Digits("15") * 2).ToString());
     }
 
     [Fact]
@@ -48,5 +56,6 @@ public class NumberTests : GameTest
         Assert.True((LongLong)Digits("12") < (LongLong)Digits("0013"));
         Assert.True((LongLong)Digits("0013") > (LongLong)Digits("12"));
         Assert.True((LongLong)Digits("99") < (LongLong)Digits("100"));
+        Assert.False((LongLong)Digits("000") > (LongLong)Digits("0"));
     }
 }
