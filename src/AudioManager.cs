@@ -188,8 +188,6 @@ public class AudioManager : MonoBehaviour
                 _tempAudioSource.spatialBlend = 0;
                 _tempAudioSource.maxDistance = 20;
                 _tempAudioSource.clip = _tempAudioClip;
-                // The volume is applied only when the source is created. A Sound reused from the
-                // pool keeps the volume it was first created with.
                 _tempAudioSource.volume = p_volume;
                 _tempAudioSource.loop = false;
 
@@ -203,9 +201,10 @@ public class AudioManager : MonoBehaviour
             }
             else
             {
-                // A reused Sound stays under the parent it was first given, not under p_emitter.
+                // A reused Sound stays under this manager, where Recycle put it, not under p_emitter.
                 _tempSound = _pool[p_fileName][0];
                 _pool[p_fileName].RemoveAt(0);
+                _tempSound.GetComponent<AudioSource>().volume = p_volume;
                 _tempSound.Play();
 
                 _tempSound = null;
@@ -225,5 +224,7 @@ public class AudioManager : MonoBehaviour
             _pool.Add(p_source.name, new List<Sound>());
         }
         _pool[p_source.name].Add(p_source);
+        // Kept under this manager, so an emitter destroyed later does not take a pooled Sound with it.
+        p_source.transform.parent = _transform;
     }
 }

@@ -49,6 +49,21 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
+    public void A_pooled_sound_outlives_its_emitter_and_plays_at_the_volume_asked()
+    {
+        Start();
+        GameObject emitter = new GameObject("emitter");
+        AudioManager.Instance.Play("bome3", emitter.transform, 0.3f);
+        Wait(3);
+        UnityEngine.Object.Destroy(emitter);
+        Engine.Step();
+        AudioManager.Instance.Play("bome3", null, 1);
+        AudioSource sound = Find("God/bome3").GetComponent<AudioSource>();
+        Assert.True(sound.isPlaying);
+        Assert.Equal(1f, sound.volume);
+    }
+
+    [Fact]
     public void Music_plays_unless_switched_off()
     {
         Start();
