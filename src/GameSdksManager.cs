@@ -122,6 +122,16 @@ public class GameSdksManager : MonoBehaviour
     {
         Time.timeScale = 0;
 
+        // An ad that has not loaded is not shown: the failure is reported and the game goes on.
+        isvideoReady = Together.TGSDK.CouldShowAd(type == ADSType.TABLE ? ADS_TABLE_ID : ADS_VIDEO_ID);
+        if (isvideoReady == false)
+        {
+            if (fail_callback != null)
+                fail_callback("0", "0", "预加载广告视频广告失败");
+            Time.timeScale = 1;
+            return;
+        }
+
         switch (type)
         {
             case ADSType.TABLE:
@@ -139,13 +149,6 @@ public class GameSdksManager : MonoBehaviour
             if (success_callback != null)
                 success_callback(scene, name);
         };
-
-        if (isvideoReady == false)
-        {
-            if (fail_callback != null)
-                fail_callback("0", "0", "预加载广告视频广告失败");
-            Time.timeScale = 1;
-        }
 
         Together.TGSDK.AdShowFailedCallback = delegate (string scene, string name, string error)
         {

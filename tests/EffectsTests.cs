@@ -112,7 +112,15 @@ public class EffectsTests : GameTest
             GameSdksManager.FBLogin((ok, id) => signedIn = ok);
             Assert.False(signedIn);
 
+            // Before the preload reports, an ad is refused and not shown.
             bool award = false;
+            string failed = null;
+            GameSdksManager.AdsShow(ADSType.VIDEO, (scene, name, a) => award = a, null, (scene, name, error) => failed = error);
+            Assert.NotNull(failed);
+            Assert.Equal(1f, Time.timeScale);
+            Engine.Step();
+            Assert.False(award);
+
             GameSdksManager.AdsShow(ADSType.VIDEO, (scene, name, a) => award = a);
             Assert.Equal(0f, Time.timeScale);
             Engine.Step();

@@ -128,6 +128,8 @@ public class MenuTests : GameTest
     public void Opening_a_box_after_its_ad_gives_a_new_weapon()
     {
         Start();
+        // The ads report loaded on the next frame.
+        Engine.Step();
         Data.BOX_COUNT = 1;
         Click(M + "bt_wuQi");
         Assert.Equal("1", Text(M + "viewFuWuQi/bt_box/count"));

@@ -1,5 +1,5 @@
-// Stand-in for the Together ad SDK (TGSDK): no ads are fetched or shown. Preloading reports
-// ready ads on the next frame, and an ad shown is a rewarded video watched to its end: on the next
+// Stand-in for the Together ad SDK (TGSDK): no ads are fetched or shown. Nothing is loaded after
+// Initialize; preloading reports ready ads on the next frame, and an ad shown is a rewarded video watched to its end: on the next
 // frame, whatever the time scale, AdShowSuccessCallback then AdCloseCallback with award true.
 // Banners are only kept as configured, shown or closed.
 using System;
@@ -29,6 +29,7 @@ namespace Together
 
         public static void Initialize(string appId)
         {
+            _preloaded = false;
             Debug.Log("TGSDK: initialized " + appId);
         }
 
