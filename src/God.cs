@@ -248,11 +248,11 @@ public class God : MonoBehaviour
     {
     }
 
-    private void OnApplicationFocus()
+    private void OnApplicationFocus(bool focus)
     {
-        // On Android the app quits on a focus event, except while a purchase is in progress. A
+        // On Android the app quits when it loses focus, except while a purchase is in progress. A
         // purchase flow that takes focus would otherwise close the game.
-        if (!Function.PurchaseManager.Instance.buying)
+        if (!focus && !Function.PurchaseManager.Instance.buying)
         {
             if (Application.platform == RuntimePlatform.Android)
             {

@@ -238,5 +238,10 @@ public class LevelTests : GameTest
         Engine.Touch(540, 600);
         Wait(0.1f);
         Assert.Equal(1f, Time.timeScale);
+        // Gaining focus, at launch or on return, keeps the game; losing it quits.
+        Engine.Focus(true);
+        Assert.False(Engine.quitRequested);
+        Engine.Focus(false);
+        Assert.True(Engine.quitRequested);
     }
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -19,8 +20,8 @@ namespace UnityEngine
 
         static List<Action> _nextFrame = new List<Action>();
 
-        /// <summary> Runs one frame: last frame's SDK callbacks, Start, Update, coroutines and
-        /// Invokes, 2D triggers, then the objects destroyed in the frame go. </summary>
+        /// <summary> Runs one frame: last frame's SDK callbacks, Start, focus on the first frame,
+        /// Update, coroutines and Invokes, 2D triggers, then the objects destroyed in the frame go. </summary>
         public static void Step()
         {
             Time.frameCount++;
@@ -38,6 +39,7 @@ namespace UnityEngine
                 mb.started = true;
                 Scene.Send(mb, "Start");
             }
+            if (Time.frameCount == 1) Focus(true);
             foreach (MonoBehaviour mb in list)
                 if (mb.started && Running(mb)) Scene.Send(mb, "Update");
 
@@ -45,6 +47,19 @@ namespace UnityEngine
             Scene.RunInvokes();
             Physics2D.Step();
             Scene.FlushDestroy();
+        }
+
+        /// <summary> The app gains (true) or loses focus: OnApplicationFocus, with or without its
+        /// argument, to each running behaviour. The first frame gains it after Start, as at launch. </summary>
+        public static void Focus(bool focus)
+        {
+            foreach (MonoBehaviour mb in Scene.behaviours.ToArray())
+            {
+                if (!Running(mb)) continue;
+                MethodInfo m = Scene.FindMethod(mb.GetType(), "OnApplicationFocus", typeof(bool));
+                if (m != null) Scene.Guard(() => m.Invoke(mb, new object[] { focus }));
+                else Scene.Send(mb, "OnApplicationFocus");
+            }
         }
 
         static bool Running(MonoBehaviour mb) { return Scene.Alive(mb) && mb.enabled && mb.gameObject.activeInHierarchy; }
