@@ -26,7 +26,7 @@ public class View_over : MonoBehaviour
     float t_bX;
     float t_bY;
 
-    void Start()
+    void Awake()
     {
         UGUIEventListener.Get(bt_get).onPointerClick += Click_Get_Callback;
         UGUIEventListener.Get(bt_get_double).onPointerClick += Click_GetDouble_Callback;

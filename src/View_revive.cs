@@ -16,7 +16,7 @@ public class View_revive : MonoBehaviour
     float t_bX;
     float t_bY;
 
-    void Start()
+    void Awake()
     {
         UGUIEventListener.Get(bt_revive).onPointerClick += ClickCallback;
 

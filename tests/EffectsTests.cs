@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -102,47 +100,34 @@ public class EffectsTests : GameTest
     public void The_sdk_calls_reach_their_callbacks()
     {
         Start();
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            Assert.True(GameSdksManager.isFbInit);
-            bool? signedIn = null;
-            GameSdksManager.FBLogin((ok, id) => signedIn = ok);
-            Assert.False(signedIn);
+        Assert.True(GameSdksManager.isFbInit);
+        bool? signedIn = null;
+        GameSdksManager.FBLogin((ok, id) => signedIn = ok);
+        Assert.False(signedIn);
 
-            // Before the preload reports, an ad is refused and not shown.
-            bool award = false;
-            string failed = null;
-            GameSdksManager.AdsShow(ADSType.VIDEO, (scene, name, a) => award = a, null, (scene, name, error) => failed = error);
-            Assert.NotNull(failed);
-            Assert.Equal(1f, Time.timeScale);
-            Engine.Step();
-            Assert.False(award);
+        // Before the preload reports, an ad is refused and not shown.
+        bool award = false;
+        string failed = null;
+        GameSdksManager.AdsShow(ADSType.VIDEO, (scene, name, a) => award = a, null, (scene, name, error) => failed = error);
+        Assert.NotNull(failed);
+        Assert.Equal(1f, Time.timeScale);
+        Engine.Step();
+        Assert.False(award);
 
-            GameSdksManager.AdsShow(ADSType.VIDEO, (scene, name, a) => award = a);
-            Assert.Equal(0f, Time.timeScale);
-            Engine.Step();
-            Assert.True(award);
-            Assert.Equal(1f, Time.timeScale);
+        GameSdksManager.AdsShow(ADSType.VIDEO, (scene, name, a) => award = a);
+        Assert.Equal(0f, Time.timeScale);
+        Engine.Step();
+        Assert.True(award);
+        Assert.Equal(1f, Time.timeScale);
 
-            GameSdksManager.BannerClose(0);
-            int mark = log.ToString().Length;
-            GameSdksManager.BannerShow(0, BannerType.TGBannerNormal, 0, 0, 1080, 168, 30);
-            Assert.Contains("banner YOUR_ADS_TOPBANNER_ID shown", log.ToString().Substring(mark));
-            GameSdksManager.BannerClose(0);
-            Data.REMOVE_ADS = 1;
-            mark = log.ToString().Length;
-            GameSdksManager.BannerShow(0, BannerType.TGBannerNormal, 0, 0, 1080, 168, 30);
-            Assert.DoesNotContain("shown", log.ToString().Substring(mark));
+        GameSdksManager.BannerClose(0);
+        Assert.Contains("banner YOUR_ADS_TOPBANNER_ID shown",
+            Printed(() => GameSdksManager.BannerShow(0, BannerType.TGBannerNormal, 0, 0, 1080, 168, 30)));
+        GameSdksManager.BannerClose(0);
+        Data.REMOVE_ADS = 1;
+        Assert.DoesNotContain("shown", Printed(() => GameSdksManager.BannerShow(0, BannerType.TGBannerNormal, 0, 0, 1080, 168, 30)));
 
-            GameSdksManager.SendPurchaseEvent("0.99");
-            Assert.Contains("af_purchase af_currency=USD, af_revenue=0.99, af_quantity=1", log.ToString());
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        Assert.Contains("af_purchase af_currency=USD, af_revenue=0.99, af_quantity=1",
+            Printed(() => GameSdksManager.SendPurchaseEvent("0.99")));
     }
 }

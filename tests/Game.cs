@@ -57,6 +57,17 @@ public abstract class GameTest : IDisposable
         return done();
     }
 
+    /// <summary> What the game and the stand-ins print while act runs. </summary>
+    protected static string Printed(Action act)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { act(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
     /// <summary>
     /// Starts the next level from the main menu, once the ship has flown in, past its tutorial page.
     /// </summary>

@@ -14,7 +14,9 @@ public class LevelTests : GameTest
         EnterLevel();
         Assert.True(Level.leveling);
         Assert.True(WaitFor(() => EnemyManager.Instance.activeEnemyCount > 0, 2));
-        Assert.True(WaitFor(() => Active("UI/View_over"), 120));
+        string printed = Printed(() => Assert.True(WaitFor(() => Active("UI/View_over"), 120)));
+        // The result's banner has its place and size from the first time the screen shows.
+        Assert.Contains("banner YOUR_ADS_CENTERBANNER_ID shown at 108, 676, 864 x 720", printed);
         Assert.Equal(SettleType.Win, Level.levelSettle);
         Assert.True(Active("UI/View_over/win") && !Active("UI/View_over/fail"));
         Assert.Equal(2, Data.UNLOCK_LEVEL_COUNT);
@@ -149,7 +151,7 @@ public class LevelTests : GameTest
         Start();
         QuietLevel();
         MakeEnemy(EnemyType.Enemy01, Ship.position, 1, 1000);
-        Wait(0.05f);
+        Assert.Contains("banner YOUR_ADS_CENTERBANNER_ID shown at 108, 320, 864 x 720", Printed(() => Wait(0.05f)));
         Assert.False(Level.leveling);
         Assert.True(Active("UI/View_revive"));
         Assert.Equal("Revive in 3", Text("UI/View_revive/time"));

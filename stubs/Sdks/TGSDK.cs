@@ -1,7 +1,8 @@
-// Stand-in for the Together ad SDK (TGSDK): no ads are fetched or shown. Nothing is loaded after
-// Initialize; preloading reports ready ads on the next frame, and an ad shown is a rewarded video watched to its end: on the next
-// frame, whatever the time scale, AdShowSuccessCallback then AdCloseCallback with award true.
-// Banners are only kept as configured, shown or closed.
+// Stand-in for the Together ad SDK (TGSDK): no ads are fetched or shown. Nothing is loaded or shown
+// after Initialize; preloading reports ready ads on the next frame, and an ad shown is a rewarded video
+// watched to its end: on the next frame, whatever the time scale, AdShowSuccessCallback then
+// AdCloseCallback with award true. Banners are only kept as configured, shown (printed with their
+// place and size) or closed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,7 +13,7 @@ namespace Together
 {
     public static class TGSDK
     {
-        static readonly HashSet<string> _bannerConfigs = new HashSet<string>();
+        static readonly Dictionary<string, string> _bannerConfigs = new Dictionary<string, string>();
         static bool _preloaded;
 
         static readonly HashSet<string> _shownBanners = new HashSet<string>();
@@ -30,6 +31,7 @@ namespace Together
         public static void Initialize(string appId)
         {
             _preloaded = false;
+            _shownBanners.Clear();
             Debug.Log("TGSDK: initialized " + appId);
         }
 
@@ -57,9 +59,9 @@ namespace Together
 
         public static void ShowAd(string sceneId)
         {
-            if (_bannerConfigs.Contains(sceneId))
+            if (_bannerConfigs.ContainsKey(sceneId))
             {
-                if (_shownBanners.Add(sceneId)) Debug.Log("TGSDK: banner " + sceneId + " shown");
+                if (_shownBanners.Add(sceneId)) Debug.Log("TGSDK: banner " + sceneId + " shown " + _bannerConfigs[sceneId]);
                 return;
             }
             Debug.Log("TGSDK: ad " + sceneId + " shown");
@@ -72,7 +74,7 @@ namespace Together
 
         public static void SetBannerConfig(string sceneId, string type, float x, float y, float width, float height, int interval)
         {
-            _bannerConfigs.Add(sceneId);
+            _bannerConfigs[sceneId] = string.Format("at {0:0}, {1:0}, {2:0} x {3:0}", x, y, width, height);
         }
 
         public static void CloseBanner(string sceneId)
