@@ -135,6 +135,9 @@ public class LevelManager : MonoBehaviour
         _enemy_count_death = 0;
         _get_gold_count = (BigInteger)0;
         _get_box_count =0;
+        // The poll from Start is stopped with the last level's coroutines: it starts again here, once.
+        StopAllCoroutines();
+        StartCoroutine(Start());
         StartCoroutine(CreateEnemy());
         // Run after the death count is zeroed so the progress UI starts from 0.
         levelProgress=0;
@@ -296,10 +299,10 @@ public class LevelManager : MonoBehaviour
     }
 
     void ResetEnemyCreateTarget(){
-        // Each wave spawns Count/Number entries; when a further wave would reach the end, the rest
-        // merge into the final one and the boss prompt is shown. Example: 20 entries with Number 4
-        // gives 5, 10, 15, then 20 because 15+5 reaches 20.
-        int _addValue = _enemy_init_pool.Count / _levelConfig.Number;
+        // Each wave spawns Count/Number entries, at least one; when a further wave would reach the
+        // end, the rest merge into the final one and the boss prompt is shown. Example: 20 entries
+        // with Number 4 gives targets 5, 10, then 20, because 15+5 would reach the end.
+        int _addValue = Mathf.Max(1, _enemy_init_pool.Count / _levelConfig.Number);
         _enemyCreateTargetIndex += _addValue;
 
         if (_enemyCreateTargetIndex >= _enemy_init_pool.Count || _enemyCreateTargetIndex+_addValue >= _enemy_init_pool.Count)

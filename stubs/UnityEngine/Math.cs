@@ -90,6 +90,7 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0, 1); }
         public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
     }
 
     public static class Random
