@@ -236,11 +236,9 @@ public class Enemy : MonoBehaviour
 			}
 			if (_type == EnemyType.Enemy05)
 			{
-				// The player is read through _player here even though the null check only comes on
-				// the next line.
-				EnemyManager.Instance.CreateBuffLine(base.transform, _player.hpBody.transform, _warningDistance);
 				if (_player != null)
 				{
+					EnemyManager.Instance.CreateBuffLine(base.transform, _player.hpBody.transform, _warningDistance);
 					_player.AddSpeedLimit(this);
 				}
 			}
@@ -286,16 +284,15 @@ public class Enemy : MonoBehaviour
 			// Enemy12 makes three children instead of two and increases the level's enemy total.
 			if (_bigLv > 1)
 			{
-				_bigLv--;
 				int num = 2;
 				if (_type == EnemyType.Enemy12)
 				{
-					LevelManager.Instance.AddEnemyTotalCount(_bigLv);
+					LevelManager.Instance.AddEnemyTotalCount(_bigLv - 1);
 					num = 3;
 				}
 				for (int i = 0; i < num; i++)
 				{
-					EnemyManager.Instance.Create(_type, base.transform.position, _bigLv, _maxHp / 2, EnemyManager.Instance.GetRandomDirection(false));
+					EnemyManager.Instance.Create(_type, base.transform.position, _bigLv - 1, _maxHp / 2, EnemyManager.Instance.GetRandomDirection(false));
 				}
 			}
 			else

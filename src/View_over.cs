@@ -63,8 +63,8 @@ public class View_over : MonoBehaviour
         text_level_next.text = GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT.ToString();
 
 
-        // On the first unlocked level there is no earlier level to show.
-        text_level_last.transform.parent.gameObject.SetActive(!(GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT == 1));
+        // Level 1 has no earlier level to show.
+        text_level_last.transform.parent.gameObject.SetActive(GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT > 2);
         // The next-level marker is hidden once the unlocked count reaches the configured level
         // count.
         text_level_next.transform.parent.gameObject.SetActive(GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT < ConfigLoadManager.levelConfig.dict.Count);
