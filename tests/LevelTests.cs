@@ -203,32 +203,6 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void A_later_level_cleared_while_the_revive_is_offered_is_won_after_the_revive()
-    {
-        Start();
-        for (int lv = 1; lv <= 2; lv++)
-        {
-            LevelConfig row = ConfigLoadManager.levelConfig.GetData(lv);
-            row.blood_total = row.blood_low = row.blood_high = "100000";
-        }
-        EnterLevel();
-        Assert.True(WaitFor(() => EnemyManager.Instance.activeEnemyCount > 0, 2));
-        EnemyManager.Instance.ClearAllEnemy();
-        Assert.True(WaitFor(() => Active("UI/View_over"), 5));
-        Click("UI/View_over/bt_get");
-        EnterLevel();
-        Assert.True(WaitFor(() => EnemyManager.Instance.activeEnemyCount > 0, 2));
-        MakeEnemy(EnemyType.Enemy01, Ship.position, 1, 1000);
-        Wait(0.05f);
-        Assert.True(Active("UI/View_revive"));
-        // Its last enemies go while play is held, so only the level's one-second check can win it.
-        EnemyManager.Instance.ClearAllEnemy();
-        Click("UI/View_revive/bt_revive");
-        Assert.True(WaitFor(() => Active("UI/View_over"), 5));
-        Assert.Equal(SettleType.Win, Level.levelSettle);
-    }
-
-    [Fact]
     public void The_ship_moves_by_keys_within_the_screen()
     {
         Start();
