@@ -1,8 +1,8 @@
-// Stand-in for the Together ad SDK (TGSDK): no ads are fetched or shown. Nothing is loaded or shown
-// after Initialize; preloading reports ready ads on the next frame, and an ad shown is a rewarded video
-// watched to its end: on the next frame, whatever the time scale, AdShowSuccessCallback then
-// AdCloseCallback with award true. Banners are only kept as configured, shown (printed with their
-// place and size) or closed.
+// Stand-in for the Together ad SDK (TGSDK): no ads are fetched or shown. Nothing is loaded or
+// shown after Initialize; preloading reports ready ads on the next frame, and an ad shown is a
+// rewarded video watched to its end: on the next frame, whatever the time scale,
+// AdShowSuccessCallback then AdCloseCallback with award true. Banners are only kept as configured,
+// shown (printed with their place and size) or closed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
