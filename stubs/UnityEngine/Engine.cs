@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -49,17 +48,12 @@ namespace UnityEngine
             Scene.FlushDestroy();
         }
 
-        /// <summary> The app gains (true) or loses focus: OnApplicationFocus, with or without its
-        /// argument, to each running behaviour. The first frame gains it after Start, as at launch. </summary>
+        /// <summary> The app gains (true) or loses focus: OnApplicationFocus to each running
+        /// behaviour. The first frame gains it after Start, as at launch. </summary>
         public static void Focus(bool focus)
         {
             foreach (MonoBehaviour mb in Scene.behaviours.ToArray())
-            {
-                if (!Running(mb)) continue;
-                MethodInfo m = Scene.FindMethod(mb.GetType(), "OnApplicationFocus", typeof(bool));
-                if (m != null) Scene.Guard(() => m.Invoke(mb, new object[] { focus }));
-                else Scene.Send(mb, "OnApplicationFocus");
-            }
+                if (Running(mb)) Scene.Send(mb, "OnApplicationFocus", focus);
         }
 
         static bool Running(MonoBehaviour mb) { return Scene.Alive(mb) && mb.enabled && mb.gameObject.activeInHierarchy; }

@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         static readonly List<Invocation> _invokes = new List<Invocation>();
         static readonly List<Object> _toDestroy = new List<Object>();
-        static readonly Dictionary<(Type, string, Type), MethodInfo> _methods = new Dictionary<(Type, string, Type), MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
         static int _nextColliderId;
 
         class Invocation
@@ -95,20 +95,20 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name, Type arg = null)
         {
-            if (_methods.TryGetValue((type, name, arg), out MethodInfo found)) return found;
+            if (_methods.TryGetValue((type, name), out MethodInfo found)) return found;
             Type[] args = arg == null ? Type.EmptyTypes : new[] { arg };
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 found = t.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
                 if (found != null) break;
             }
-            _methods[(type, name, arg)] = found;
+            _methods[(type, name)] = found;
             return found;
         }
 
         internal static void Send(MonoBehaviour mb, string message, object arg = null)
         {
-            MethodInfo m = FindMethod(mb.GetType(), message, arg == null ? null : typeof(Collider2D));
+            MethodInfo m = FindMethod(mb.GetType(), message, arg == null ? null : arg is Collider2D ? typeof(Collider2D) : arg.GetType());
             if (m == null) return;
             object result = Guard(() => m.Invoke(mb, arg == null ? null : new[] { arg }));
             if (result is IEnumerator routine) StartCoroutine(mb, routine);
