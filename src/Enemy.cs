@@ -118,16 +118,16 @@ public class Enemy : MonoBehaviour
 	/// </summary>
 	private void Init(int p_layer)
 	{
-		Transform transform = base.transform.Find("p");
-		_animator = transform.GetComponent<Animator>();
+		Transform p = transform.Find("p");
+		_animator = p.GetComponent<Animator>();
 		_animator.enabled = false;
-		_bodyP = transform.Find(NAME_BODY);
+		_bodyP = p.Find(NAME_BODY);
 		_animator_skill = _bodyP.GetComponent<Animator>();
-		_text = transform.Find(NAME_TEXT).GetComponentInChildren<Text>();
-		_ornament = transform.Find(NAME_ORNAMENT);
-		_warning = base.transform.Find(NAME_WARNING);
+		_text = p.Find(NAME_TEXT).GetComponentInChildren<Text>();
+		_ornament = p.Find(NAME_ORNAMENT);
+		_warning = transform.Find(NAME_WARNING);
 		_warningDistance = _warning.GetComponent<CircleCollider2D>().radius;
-		_bodyCollider = base.transform.Find("Enemy");
+		_bodyCollider = transform.Find("Enemy");
 		_startPoint01 = _ornament.Find("startPoint01");
 		_startPoint02 = _ornament.Find("startPoint02");
 		_startPoint03 = _ornament.Find("startPoint03");
@@ -179,14 +179,14 @@ public class Enemy : MonoBehaviour
 		}
 		if (p_other.name.Contains("Enemy"))
 		{
-			Enemy componentInParent = p_other.transform.GetComponentInParent<Enemy>();
+			Enemy enemy = p_other.transform.GetComponentInParent<Enemy>();
 			// The parent check stops an enemy that is already captured, or that carries its own
 			// chain, from being taken a second time.
-			if (!(componentInParent == null) && !(componentInParent.transform.parent != null) && componentInParent.transform != base.transform.parent && componentInParent != this && !_enemys_connect.Contains(componentInParent))
+			if (enemy != null && enemy.transform.parent == null && enemy.transform != transform.parent && enemy != this && !_enemys_connect.Contains(enemy))
 			{
-				_enemys_connect.Add(componentInParent);
-				componentInParent.transform.parent = base.transform;
-				componentInParent.followTarget = p_point;
+				_enemys_connect.Add(enemy);
+				enemy.transform.parent = transform;
+				enemy.followTarget = p_point;
 			}
 		}
 	}
@@ -225,7 +225,7 @@ public class Enemy : MonoBehaviour
 			_warningEnemy.Add(p_other.transform.parent.GetComponent<Enemy>());
 			if (_type == EnemyType.Enemy02)
 			{
-				EnemyManager.Instance.CreateHpLine(base.transform, p_other.transform.parent, _warningDistance);
+				EnemyManager.Instance.CreateHpLine(transform, p_other.transform.parent, _warningDistance);
 			}
 		}
 		else if (!p_other.name.Contains(NAME_PLAYER_BULLET) && p_other.name.Contains("Player"))
@@ -238,7 +238,7 @@ public class Enemy : MonoBehaviour
 			{
 				if (_player != null)
 				{
-					EnemyManager.Instance.CreateBuffLine(base.transform, _player.hpBody.transform, _warningDistance);
+					EnemyManager.Instance.CreateBuffLine(transform, _player.hpBody.transform, _warningDistance);
 					_player.AddSpeedLimit(this);
 				}
 			}
@@ -278,26 +278,26 @@ public class Enemy : MonoBehaviour
 		{
 			if (_bigLv == 5 && LevelManager.Instance.get_box_count < 1)
 			{
-				PropManager.Instance.Create(PropType.Box, base.transform.position);
+				PropManager.Instance.Create(PropType.Box, transform.position);
 			}
 			// A split child gets one level lower and half of _maxHp, not half of the remaining hp.
 			// Enemy12 makes three children instead of two and increases the level's enemy total.
 			if (_bigLv > 1)
 			{
-				int num = 2;
+				int count = 2;
 				if (_type == EnemyType.Enemy12)
 				{
 					LevelManager.Instance.AddEnemyTotalCount(_bigLv - 1);
-					num = 3;
+					count = 3;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < count; i++)
 				{
-					EnemyManager.Instance.Create(_type, base.transform.position, _bigLv - 1, _maxHp / 2, EnemyManager.Instance.GetRandomDirection(false));
+					EnemyManager.Instance.Create(_type, transform.position, _bigLv - 1, _maxHp / 2, EnemyManager.Instance.GetRandomDirection(false));
 				}
 			}
 			else
 			{
-				GoldAnimation.Instance.CreateGold(base.transform.position);
+				GoldAnimation.Instance.CreateGold(transform.position);
 				LevelManager.Instance.AddGold();
 			}
 			God.Instance.PauseAnimation();
@@ -306,20 +306,20 @@ public class Enemy : MonoBehaviour
 				God.Instance.shakeing = true;
 				iTween.ShakePosition(Camera.main.gameObject, _shakeValue, 0.1f);
 			}
-			string p_ani;
+			string ani;
 			if (_bigLv == 1)
 			{
-				p_ani = "bombLv1";
+				ani = "bombLv1";
 			}
 			else if (_bigLv == 2 || _bigLv == 3)
 			{
-				p_ani = "bombLv2";
+				ani = "bombLv2";
 			}
 			else
 			{
-				p_ani = "bombLv3";
+				ani = "bombLv3";
 			}
-			EffectManager.Instance.Play(p_ani, base.transform.position);
+			EffectManager.Instance.Play(ani, transform.position);
 			AudioManager.Instance.Play("bome3", null, 0.3f);
 			// Release the captured enemies before recycling. Otherwise they would go back to the
 			// pool as children of this object.
@@ -369,10 +369,10 @@ public class Enemy : MonoBehaviour
 				switch (UnityEngine.Random.Range(0, 2))
 				{
 				case 0:
-					PropManager.Instance.Create(PropType.HuoLi_QiangHua, base.transform.position);
+					PropManager.Instance.Create(PropType.HuoLi_QiangHua, transform.position);
 					break;
 				case 1:
-					PropManager.Instance.Create(PropType.ShotSpeed_FanBei, base.transform.position);
+					PropManager.Instance.Create(PropType.ShotSpeed_FanBei, transform.position);
 					break;
 				}
 			}
@@ -446,7 +446,7 @@ public class Enemy : MonoBehaviour
 		LevelManager.Instance.AddEnemyTotalCount(_bigLv);
 		// The clone keeps the same level and the current hp and is counted in the level's enemy
 		// total. The split happens only once per spawn.
-		EnemyManager.Instance.Create(_type, base.transform.position, _bigLv, _hp, EnemyManager.Instance.GetRandomDirection(true));
+		EnemyManager.Instance.Create(_type, transform.position, _bigLv, _hp, EnemyManager.Instance.GetRandomDirection(true));
 	}
 
 	private IEnumerator Enemy08Bomb()
@@ -473,7 +473,7 @@ public class Enemy : MonoBehaviour
 			for (int i = 0; i < 2; i++)
 			{
 				LevelManager.Instance.AddEnemyTotalCount(1);
-				EnemyManager.Instance.Create(_type, base.transform.position, 1, _maxHp / 10, EnemyManager.Instance.GetRandomDirection(true));
+				EnemyManager.Instance.Create(_type, transform.position, 1, _maxHp / 10, EnemyManager.Instance.GetRandomDirection(true));
 			}
 		}
 	}
@@ -485,20 +485,20 @@ public class Enemy : MonoBehaviour
 	private int CheckColorLv(BigInteger p_hp)
 	{
 		int result = 1;
-		BigInteger bigInteger = LevelManager.Instance.player_atk;
-		if (p_hp > bigInteger * 100)
+		BigInteger atk = LevelManager.Instance.player_atk;
+		if (p_hp > atk * 100)
 		{
 			result = 5;
 		}
-		else if (p_hp > bigInteger * 80)
+		else if (p_hp > atk * 80)
 		{
 			result = 4;
 		}
-		else if (p_hp > bigInteger * 50)
+		else if (p_hp > atk * 50)
 		{
 			result = 3;
 		}
-		else if (p_hp > bigInteger * 20)
+		else if (p_hp > atk * 20)
 		{
 			result = 2;
 		}
@@ -575,45 +575,45 @@ public class Enemy : MonoBehaviour
 		_maxHp = p_hp;
 		SetHp(p_hp);
 		_bigLv = p_bigLv;
-		float num = 1f;
+		float scale = 1f;
 		// Larger levels are drawn bigger and move slower. Enemy04 keeps its base speed of 7 at
 		// every level. For example, a level-3 default enemy moves at 3 * 0.6 = 1.8.
 		switch (_bigLv)
 		{
 		case 1:
-			num = 0.42f;
+			scale = 0.42f;
 			_moveSpeed *= 1f;
 			break;
 		case 2:
-			num = 0.5f;
+			scale = 0.5f;
 			if (_type != EnemyType.Enemy04)
 			{
 				_moveSpeed *= 0.7f;
 			}
 			break;
 		case 3:
-			num = 0.6f;
+			scale = 0.6f;
 			if (_type != EnemyType.Enemy04)
 			{
 				_moveSpeed *= 0.6f;
 			}
 			break;
 		case 4:
-			num = 0.7f;
+			scale = 0.7f;
 			if (_type != EnemyType.Enemy04)
 			{
 				_moveSpeed *= 0.5f;
 			}
 			break;
 		case 5:
-			num = 1f;
+			scale = 1f;
 			if (_type != EnemyType.Enemy04)
 			{
 				_moveSpeed *= 0.42f;
 			}
 			break;
 		}
-		base.transform.localScale = new Vector3(num, num, 1f);
+		transform.localScale = new Vector3(scale, scale, 1f);
 		_moveSpeedRecord = _moveSpeed;
 		// OnDisable zeroes _direction, so a recycled enemy takes the new direction.
 		if (_direction == Vector3.zero)
@@ -658,30 +658,30 @@ public class Enemy : MonoBehaviour
 	{
 		// A root-level enemy moves freely; a captured one (with a parent) is pinned to its star
 		// point.
-		if (base.transform.parent == null)
+		if (transform.parent == null)
 		{
 			if (t_followCache != null)
 			{
 				t_followCache = null;
 			}
-			if (base.transform.position.x < God.Instance.MIN_WORLD.x)
+			if (transform.position.x < God.Instance.MIN_WORLD.x)
 			{
 				_direction.x = Mathf.Abs(_direction.x);
 			}
-			if (base.transform.position.x > God.Instance.MAX_WORLD.x)
+			if (transform.position.x > God.Instance.MAX_WORLD.x)
 			{
-				_direction.x = 0f - Mathf.Abs(_direction.x);
+				_direction.x = -Mathf.Abs(_direction.x);
 			}
-			if (base.transform.position.y > God.Instance.MAX_WORLD.y)
+			if (transform.position.y > God.Instance.MAX_WORLD.y)
 			{
-				_direction.y = 0f - Mathf.Abs(_direction.y);
+				_direction.y = -Mathf.Abs(_direction.y);
 			}
-			base.transform.Translate(_direction * _moveSpeed * Time.deltaTime);
+			transform.Translate(_direction * _moveSpeed * Time.deltaTime);
 			// Nothing bounces off the bottom edge. An enemy that falls 2 units below it wraps to 2
 			// units above the top edge.
-			if (base.transform.position.y < God.Instance.MIN_WORLD.y - 2f)
+			if (transform.position.y < God.Instance.MIN_WORLD.y - 2f)
 			{
-				base.transform.SetPositionY(God.Instance.MAX_WORLD.y + 2f);
+				transform.SetPositionY(God.Instance.MAX_WORLD.y + 2f);
 			}
 			_ornament.Rotate(Vector3.forward * _rotSpeedA * Time.deltaTime);
 			if (_rotSpeedB != 0f)
@@ -692,11 +692,11 @@ public class Enemy : MonoBehaviour
 			// frame.
 			if (blackHole != null)
 			{
-				_direction = Vector3.Normalize(blackHole.position - base.transform.position);
+				_direction = Vector3.Normalize(blackHole.position - transform.position);
 			}
 			else if (_type == EnemyType.Enemy10 && _player != null)
 			{
-				_direction = Vector3.Normalize(_player.transform.position - base.transform.position);
+				_direction = Vector3.Normalize(_player.transform.position - transform.position);
 			}
 		}
 		else if (followTarget != null)
@@ -707,7 +707,7 @@ public class Enemy : MonoBehaviour
 			}
 			// Places the captured enemy on the outer edge of its star point, at a distance equal
 			// to its own scaled collider radius.
-			base.transform.position = followTarget.position + followTarget.up * t_followCache.radius * base.transform.lossyScale.x;
+			transform.position = followTarget.position + followTarget.up * t_followCache.radius * transform.lossyScale.x;
 		}
 	}
 
@@ -730,44 +730,44 @@ public class Enemy : MonoBehaviour
 		}
 		if (c.name.Contains(NAME_PLAYER_BULLET))
 		{
-			bool flag = true;
+			bool releaseBullet = true;
 			if (c.name.Contains("WuQiBullet"))
 			{
 				FuWuQiProperty fuWuQiProperty = GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID];
 				ConfigFuWuQi configWuQi = PlayerManager.Instance.GetConfigWuQi(fuWuQiProperty.PROPERTY_TYPE, fuWuQiProperty.PROPERTY_ATK_LV);
-				BigInteger p_hurt = new BigInteger(configWuQi.atk);
+				BigInteger hurt = new BigInteger(configWuQi.atk);
 				if (c.name.Contains("001"))
 				{
-					flag = false;
-					Hurt(p_hurt);
+					releaseBullet = false;
+					Hurt(hurt);
 					_direction.y = Mathf.Abs(_direction.y);
 				}
 				else if (c.name.Contains("002"))
 				{
 					EffectManager.Instance.Play("WuQi002Bomb", c.transform.position + new Vector3(UnityEngine.Random.Range(-0.2f, 0.2f), UnityEngine.Random.Range(0f, 0.4f), 0f));
 					AudioManager.Instance.Play("WuQi002Bomb", null);
-					Hurt(p_hurt);
+					Hurt(hurt);
 				}
 				else if (c.name.Contains("003"))
 				{
 					AudioManager.Instance.Play("Sound_biubiulaser", null, 0.1f);
-					Hurt(p_hurt);
+					Hurt(hurt);
 				}
 				else if (c.name.Contains("004"))
 				{
-					Hurt(p_hurt);
+					Hurt(hurt);
 				}
 				else if (c.name.Contains("005"))
 				{
 					AudioManager.Instance.Play("Sound_Novafire1");
 					EffectManager.Instance.Play("WuQi005Bomb", c.transform.position + new Vector3(UnityEngine.Random.Range(-0.2f, 0.2f), UnityEngine.Random.Range(0f, 0.4f), 0f));
-					Hurt(p_hurt);
+					Hurt(hurt);
 				}
 				else if (c.name.Contains("006"))
 				{
-					// With flag false the bullet is not released on contact and can pass through.
+					// With releaseBullet false the bullet is not released on contact and can pass through.
 					AudioManager.Instance.Play("Sound_spinportal");
-					flag = false;
+					releaseBullet = false;
 				}
 			}
 			else
@@ -778,10 +778,10 @@ public class Enemy : MonoBehaviour
 					EffectManager.Instance.Play("MagicSwordHitBlue", c.transform.position + new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(0f, 0.2f), 0f));
 				}
 			}
-			UbhBullet componentInParent = c.transform.GetComponentInParent<UbhBullet>();
-			if (componentInParent != null && flag)
+			UbhBullet bullet = c.transform.GetComponentInParent<UbhBullet>();
+			if (bullet != null && releaseBullet)
 			{
-				UbhSingletonMonoBehavior<UbhObjectPool>.instance.ReleaseBullet(componentInParent, false);
+				UbhSingletonMonoBehavior<UbhObjectPool>.instance.ReleaseBullet(bullet, false);
 			}
 			AudioManager.Instance.Play("Laser_Shoot2_", null, 0.1f);
 			if (!_animator.enabled)
@@ -802,11 +802,11 @@ public class Enemy : MonoBehaviour
 		}
 		else if (c.name.Contains(God.Instance.BORDER_RIGHT))
 		{
-			_direction.Set(0f - Mathf.Abs(_direction.x), _direction.y, _direction.z);
+			_direction.Set(-Mathf.Abs(_direction.x), _direction.y, _direction.z);
 		}
 		else if (c.name.Contains(God.Instance.BORDER_UP))
 		{
-			_direction.Set(_direction.x, 0f - Mathf.Abs(_direction.y), _direction.z);
+			_direction.Set(_direction.x, -Mathf.Abs(_direction.y), _direction.z);
 		}
 	}
 }

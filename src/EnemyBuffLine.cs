@@ -22,7 +22,7 @@ public class EnemyBuffLine : MonoBehaviour
 	{
 		if (_line == null)
 		{
-			_line = base.transform.GetComponent<LineRenderer>();
+			_line = transform.GetComponent<LineRenderer>();
 		}
 		_pointA = p_pointA;
 		_pointB = p_pointB;
@@ -34,7 +34,7 @@ public class EnemyBuffLine : MonoBehaviour
 	private void Update()
 	{
 		// A null _pointA marks an instance that is idle in the pool.
-		if (!(_pointA != null))
+		if (_pointA == null)
 		{
 			return;
 		}

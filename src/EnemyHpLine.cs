@@ -22,7 +22,7 @@ public class EnemyHpLine : MonoBehaviour
 	{
 		if (_line == null)
 		{
-			_line = base.transform.GetComponent<LineRenderer>();
+			_line = transform.GetComponent<LineRenderer>();
 		}
 		_pointA = p_pointA;
 		_pointB = p_pointB;
@@ -34,7 +34,7 @@ public class EnemyHpLine : MonoBehaviour
 	private void Update()
 	{
 		// A null _pointA means the line has been recycled and is idle.
-		if (!(_pointA != null))
+		if (_pointA == null)
 		{
 			return;
 		}
