@@ -13,10 +13,10 @@ public class LevelManager : MonoBehaviour
     private List<EnemyCreateInfo> _enemy_init_pool = new List<EnemyCreateInfo>();
     private LevelConfig _levelConfig;
     private GoldConfig _cache_goldConfig;
-    private BigInteger _get_gold_count = (BigInteger)0;
+    private BigInteger _get_gold_count = 0;
     private string[] _enemyTypePool;
 
-    private BigInteger _player_atk = (BigInteger)0;
+    private BigInteger _player_atk = 0;
     private int _enemy_count_death;
     private int _levelProgress;
 
@@ -55,7 +55,7 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public BigInteger player_atk
     {
-        get { return _player_atk * ((PropManager.Instance.ContainProp(PropType.HuoLi_QiangHua)?(BigInteger)2:(BigInteger)1)); }
+        get { return _player_atk * ((PropManager.Instance.ContainProp(PropType.HuoLi_QiangHua)?2:1)); }
     }
 
     public BigInteger get_gold_count
@@ -133,7 +133,7 @@ public class LevelManager : MonoBehaviour
         _enemyTypePool = _levelConfig.foeid.Split(',');
         InitEnemyInfo();
         _enemy_count_death = 0;
-        _get_gold_count = (BigInteger)0;
+        _get_gold_count = 0;
         _get_box_count =0;
         // The poll from Start is stopped with the last level's coroutines: it starts again here, once.
         StopAllCoroutines();
@@ -276,7 +276,7 @@ public class LevelManager : MonoBehaviour
 
     public void AddGold()
     {
-        _get_gold_count += (BigInteger)_cache_goldConfig.glod_value;
+        _get_gold_count += _cache_goldConfig.glod_value;
         event_get_gold_count.SendEvent();
     }
 
@@ -328,7 +328,7 @@ public class LevelManager : MonoBehaviour
             BigInteger _hp_high = new BigInteger(_levelConfig.blood_high);
             // Divisor 1..9 gives hp between low and high, weighted toward low; e.g. low 100, high
             // 1000 and divisor 3 gives 400.
-            BigInteger _hp = _hp_low + (_hp_high-_hp_low)/(BigInteger)(Random.Range(1,10));
+            BigInteger _hp = _hp_low + (_hp_high-_hp_low)/Random.Range(1,10);
             _hp_total += _hp;
             AddEnemyInfo(0, new EnemyCreateInfo(_enemyType, _hp, _bigLv, _pos));
         }
@@ -338,7 +338,7 @@ public class LevelManager : MonoBehaviour
             Vector3 _pos_boss = Vector3.zero;
             _pos_boss = new Vector3(Random.Range(God.Instance.MIN_WORLD.x, God.Instance.MAX_WORLD.x), God.Instance.MAX_WORLD.y, 0);
             // Boss hp is 100 times the player's base attack, without the prop bonus.
-            BigInteger _atk = new BigInteger(ConfigLoadManager.playerConfig.GetData(GameDataManager.Instance.gameData.PLAYER_ATK_LV).atk)*(BigInteger)100;
+            BigInteger _atk = new BigInteger(ConfigLoadManager.playerConfig.GetData(GameDataManager.Instance.gameData.PLAYER_ATK_LV).atk)*100;
             AddEnemyInfo(0,new EnemyCreateInfo((EnemyType)_levelConfig.bossid,_atk,5,_pos_boss));
         }
 

@@ -33,7 +33,7 @@ public class View_over : MonoBehaviour
 
         // Wider screens (aspect above 0.7) get a narrower banner so it fits; both branches keep
         // the 300:250 banner ratio, e.g. width 540 gives height 450.
-        if ((float)Screen.width / (float)Screen.height > 0.7f)
+        if ((float)Screen.width / Screen.height > 0.7f)
         {
             t_bWidth = Screen.width * 0.45f;
             t_bHeight = 250f * (t_bWidth / 300f);
