@@ -222,14 +222,14 @@ public class Player : UbhMonoBehaviour
         }
 
         // 弾にあたった時に弾を消す
-        string _tag = colTrans.name;
+        string _name = colTrans.name;
         // Hits are matched by object name, not by tag.
-        if (_tag.Contains(NAME_ENEMY_BULLET))
+        if (_name.Contains(NAME_ENEMY_BULLET))
         {
             var bullet = colTrans.parent.GetComponent<UbhBullet>();
             UbhSingletonMonoBehavior<UbhObjectPool>.instance.ReleaseBullet(bullet, false);
         }
-        else if(_tag.Contains("Prop")){
+        else if(_name.Contains("Prop")){
             AudioManager.Instance.Play("Prop");
             EffectManager.Instance.Play("MagicNovaBlue", transform.position);
             _tempProp = colTrans.GetComponent<Prop>();
@@ -247,7 +247,7 @@ public class Player : UbhMonoBehaviour
             }
             _tempProp = null;
         }
-        if(_tag.Contains("Enemy")){
+        if(_name.Contains("Enemy")){
             // While the revive effect is active, enemy contact is ignored.
             if (!wuAnimation.activeSelf)
             {

@@ -316,24 +316,24 @@ public class View_main : MonoBehaviour , EnhancedUI.EnhancedScroller.IEnhancedSc
         if(GameDataManager.Instance == null) {
             return;
         }
-        TimeSpan timeSpan2 = DateTime.Now - GameDataManager.Instance.gameData.TIME_GET_GOLD_LAST;
-        if (timeSpan2.TotalHours >= 24) {
-            timeSpan2 = new TimeSpan(24, 0, 0);
+        TimeSpan elapsed = DateTime.Now - GameDataManager.Instance.gameData.TIME_GET_GOLD_LAST;
+        if (elapsed.TotalHours >= 24) {
+            elapsed = new TimeSpan(24, 0, 0);
         }
-        TimeSpan timeSpan1 = new TimeSpan(24, 0, 0);
+        TimeSpan day = new TimeSpan(24, 0, 0);
         // Time left is 24 hours minus the capped elapsed time. After 6 hours elapsed the label
         // reads 18:00 and the bar is 0.25 full (360/1440 minutes). At or past the cap it reads
         // 00:00 with a full bar.
-        TimeSpan timeSpan3 = timeSpan1.Subtract(timeSpan2);
-        riChangShouYi_time.text = string.Format("{0}:{1}", timeSpan3.Hours.ToString("00"), timeSpan3.Minutes.ToString("00"));
-        float time = (float)timeSpan2.TotalMinutes;
+        TimeSpan left = day.Subtract(elapsed);
+        riChangShouYi_time.text = string.Format("{0}:{1}", left.Hours.ToString("00"), left.Minutes.ToString("00"));
+        float time = (float)elapsed.TotalMinutes;
         riChangShouYi_bar01.fillAmount =time /1440;
         GoldConfig config = ConfigLoadManager.goldConfig.GetData(GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_EARNINGS_LV);
         // Pays glod_gain/6 for every full 10 seconds since the last claim, capped at 24 hours, and
         // the (int) cast drops any partial 10-second step. With glod_gain 600 that is 100 gold per
         // step: one hour is 360 steps (36,000 gold), and the 24-hour cap is 8,640 steps (864,000
         // gold).
-        BigInteger count = config.glod_gain/6 * (int)(timeSpan2.TotalSeconds / 10);
+        BigInteger count = config.glod_gain/6 * (int)(elapsed.TotalSeconds / 10);
         riChangShouYi_gold.text =  God.Instance.BigIntToString(count);
         riChangShouYi_bar02.Reset();
     }
@@ -350,15 +350,15 @@ public class View_main : MonoBehaviour , EnhancedUI.EnhancedScroller.IEnhancedSc
     }
 
     BigInteger CalcShouYiCount() {
-        TimeSpan timeSpan2 = DateTime.Now - GameDataManager.Instance.gameData.TIME_GET_GOLD_LAST;
-        if (timeSpan2.TotalHours >= 24) {
-            timeSpan2 = new TimeSpan(24, 0, 0);
+        TimeSpan elapsed = DateTime.Now - GameDataManager.Instance.gameData.TIME_GET_GOLD_LAST;
+        if (elapsed.TotalHours >= 24) {
+            elapsed = new TimeSpan(24, 0, 0);
         }
         GoldConfig config = ConfigLoadManager.goldConfig.GetData(GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_EARNINGS_LV);
         // Same formula and 24-hour cap as the on-screen counter, so the amount offered matches
         // what was shown. It uses the earnings level of the weapon selected at claim time, so
         // switching weapons changes what is paid.
-        BigInteger count =  config.glod_gain/6 * (int)(timeSpan2.TotalSeconds / 10) ;
+        BigInteger count =  config.glod_gain/6 * (int)(elapsed.TotalSeconds / 10) ;
         return count;
     }
     void GetShouYiGold(int p_bei) {

@@ -149,21 +149,21 @@ public class WuQi003 : WuQi
     /// Returns a z rotation that points the transform's up axis at the target, hence the 90 degree
     /// offset.
     /// </summary>
-    public Vector3 LookTargetAngle(Transform playerTrans, Vector3 targetPos)
+    public Vector3 LookTargetAngle(Transform wuqiTrans, Vector3 targetPos)
     {
-        float deltaX = targetPos.x - playerTrans.transform.position.x;
-        float deltaY = targetPos.y - playerTrans.transform.position.y;
+        float deltaX = targetPos.x - wuqiTrans.transform.position.x;
+        float deltaY = targetPos.y - wuqiTrans.transform.position.y;
         float angle = Mathf.Atan2(deltaY, deltaX) * 180 / Mathf.PI;
         angle = angle - 90;
-        float currentAngle = playerTrans.eulerAngles.z;
-        float dettaAngle = angle - currentAngle;
+        float currentAngle = wuqiTrans.eulerAngles.z;
+        float deltaAngle = angle - currentAngle;
         // Only a turn over +180 is wrapped; turns below -180 are kept.
-        if (dettaAngle > 180)
+        if (deltaAngle > 180)
         {
-            dettaAngle -= 360;
+            deltaAngle -= 360;
         }
 
-        return new Vector3(0, 0, playerTrans.eulerAngles.z + dettaAngle);
+        return new Vector3(0, 0, wuqiTrans.eulerAngles.z + deltaAngle);
     }
 
     void Update()
@@ -191,7 +191,7 @@ public class WuQi003 : WuQi
             else
             {
                 // Enemies 100 units or more away are never chosen as targets.
-                float rangle = 100f;
+                float nearest = 100f;
 
                 for (int i = _warningEnemy.Count - 1; i >= 0; i--)
                 {
@@ -201,9 +201,9 @@ public class WuQi003 : WuQi
                     {
                         _warningEnemy.RemoveAt(i);
                     }
-                    else if (Vector3.Distance(transform.position, _warningEnemy[i].transform.position) < rangle)
+                    else if (Vector3.Distance(transform.position, _warningEnemy[i].transform.position) < nearest)
                     {
-                        rangle = Vector3.Distance(transform.position, _warningEnemy[i].transform.position);
+                        nearest = Vector3.Distance(transform.position, _warningEnemy[i].transform.position);
                         _target = _warningEnemy[i].transform;
                         _targetEnemy = _warningEnemy[i];
                     }
@@ -234,14 +234,14 @@ public class WuQi003 : WuQi
     {
         if (p_other.name.Contains("Enemy"))
         {
-            Enemy temp = p_other.transform.parent.GetComponent<Enemy>();
+            Enemy enemy = p_other.transform.parent.GetComponent<Enemy>();
             // Leaving range drops the current target even if it is still alive.
-            if (temp == _targetEnemy)
+            if (enemy == _targetEnemy)
             {
                 _target = null;
             }
 
-            _warningEnemy.Remove(temp);
+            _warningEnemy.Remove(enemy);
         }
     }
 }
