@@ -108,7 +108,7 @@ namespace UnityEngine
 
         internal static void Send(MonoBehaviour mb, string message, object arg = null)
         {
-            MethodInfo m = FindMethod(mb.GetType(), message, arg == null ? null : arg is Collider2D ? typeof(Collider2D) : arg.GetType());
+            MethodInfo m = FindMethod(mb.GetType(), message, arg == null ? null : arg.GetType());
             if (m == null) return;
             object result = Guard(() => m.Invoke(mb, arg == null ? null : new[] { arg }));
             if (result is IEnumerator routine) StartCoroutine(mb, routine);
